@@ -99,6 +99,7 @@ public class CheckPowerUps : MonoBehaviour
     }
 	public IEnumerator displayScore ()
 	{
+		AchievementUpdate ();
 		GetComponent<Image> ().sprite = Coin.GetComponent<Image> ().sprite;
 
 		// The position is read as screen coordinates, and the effect is then shifted 10 units

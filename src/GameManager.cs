@@ -866,6 +866,11 @@ public class GameManager : MonoBehaviour {
         WelcomeNote.SetActive(false);
     }
 
+    void InactivateSpecialNote()
+    {
+        specialNote.SetActive(false);
+    }
+
     public void ShowSpecialNote()
     {
         if(!IsMultiplayer)
@@ -1091,7 +1096,7 @@ public class GameManager : MonoBehaviour {
         }
         else
         {
-            noAdsBtn.SetActive(true);
+            noAdsBtn.SetActive(false);
         }
     }
 

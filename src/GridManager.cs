@@ -120,7 +120,7 @@ public class GridManager : MonoBehaviour
             GameManager.instance.LevelProgress.value++;
             // Progress reaching exactly 3 triggers the level increment, unless the level is
             // already complete.
-            if (GameManager.instance.LevelProgress.value == 3f && !GameManager.instance.levelcomplete)
+            if (GameManager.instance.LevelProgress.value == 3f && !GameManager.instance.levelcomplete.activeSelf)
             {
                 StageCalulator.instance.LevelIncrementer();
             }

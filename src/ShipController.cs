@@ -331,6 +331,15 @@ public class ShipController : MonoBehaviour
 
     public void Tap()
     {
+        // The arrow held down moves the ship each frame.
+        if (leftIsDown)
+        {
+            LeftArrow();
+        }
+        else if (rightIsDown)
+        {
+            RightArrow();
+        }
     }
 
     #region Buttons_for_Tap_
