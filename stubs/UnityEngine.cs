@@ -88,6 +88,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
 		public T GetComponentInChildren<T>()
 		{
 			if (!activeInHierarchy && inScene) return default(T);
@@ -275,6 +277,9 @@ namespace UnityEngine
 		static bool loading;
 		static int pendingScene = -1;
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+		/// <summary>Every object in the scene, active or not, in the order they were made.</summary>
+		public static IReadOnlyList<GameObject> SceneObjects { get { return objects.ToArray(); } }
 
 		/// <summary>The scenes in build order: a name and the host's builder that makes the scene's objects.</summary>
 		public static List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
