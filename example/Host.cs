@@ -78,7 +78,9 @@ public static class Host
 			m.Invoke(b, args);
 			return;
 		}
-		Console.WriteLine("no button " + method);
+		Button button = FindObject(method)?.GetComponent<Button>();
+		if (button != null) button.onClick.Invoke();
+		else Console.WriteLine("no button " + method);
 	}
 
 	static T GetComponent<T>(this GameObject g, Type t) where T : class

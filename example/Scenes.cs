@@ -275,6 +275,8 @@ public static class Scenes
 
 		Wire(gm, canvas);
 		Wire(sc, canvas);
+		Pictured(made["ImgIconPU"]);
+		Pictured(made["ImgIconSU"]);
 		foreach (string panel in new[] { "RewardPanel", "PopUpPnl", "shopPanel", "PausePanel", "levelcomplete", "languagePnl", "WelcomeNote", "specialNote", "highscoreObject", "highscoreEffect", "signOutGO", "PowerUpDisplay", "ImageFillPU", "ImageFillSU" })
 			made[panel].SetActive(false);
 		gameScene.SetActive(false);

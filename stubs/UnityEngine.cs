@@ -452,14 +452,7 @@ namespace UnityEngine
 			frame++;
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
-			foreach (MonoBehaviour b in Live())
-			{
-				if (!b.started && b.enabled && b.gameObject.activeInHierarchy)
-				{
-					b.started = true;
-					Send(b, "Start");
-				}
-			}
+			StartPending();
 			foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "FixedUpdate");
 			Physics2D.Step(objects);
 			foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "Update");
@@ -474,6 +467,20 @@ namespace UnityEngine
 				int index = pendingScene;
 				pendingScene = -1;
 				LoadScene(index);
+				// The new scene's Start messages come before anything else can reach it.
+				StartPending();
+			}
+		}
+
+		static void StartPending()
+		{
+			foreach (MonoBehaviour b in Live())
+			{
+				if (!b.started && b.enabled && b.gameObject.activeInHierarchy)
+				{
+					b.started = true;
+					Send(b, "Start");
+				}
 			}
 		}
 

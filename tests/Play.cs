@@ -25,16 +25,22 @@ public abstract class Play : IDisposable
 		{
 			object v = f.Value;
 			bool fresh = v != null && !(v is string) && !(v is Delegate) && v.GetType().GetConstructor(Type.EmptyTypes) != null;
-			f.Key.SetValue(null, fresh ? Activator.CreateInstance(v.GetType()) : v);
+			// The same random draws each run, so that every test plays alike.
+			f.Key.SetValue(null, v is System.Random ? new System.Random(7) : fresh ? Activator.CreateInstance(v.GetType()) : v);
 		}
 	}
 
-	protected Play(Action<string> beforeStart = null)
+	protected Play()
+	{
+		File.Delete(prefs);
+		Relaunch();
+	}
+
+	/// <summary>Starts the app again on the same saved values.</summary>
+	protected void Relaunch()
 	{
 		ResetStatics();
-		File.Delete(prefs);
 		PlayerPrefs.FilePath = prefs;
-		beforeStart?.Invoke(prefs);
 		Host.Start(prefs);
 	}
 
@@ -51,8 +57,38 @@ public abstract class Play : IDisposable
 	/// <summary>From the splash to a round: tutorial seen, touch controls, the first row falling.</summary>
 	protected static void StartRound(string mode = "Btn_Play")
 	{
-		Do("click mainmenu", "click ChangeControls", "click " + mode, "click Btn_ContinueAfterTutorial");
+		if (Game == null) Do("click mainmenu");
+		Do("click ChangeControls", "click " + mode, "click Btn_ContinueAfterTutorial");
 	}
+
+	/// <summary>Runs frames until the condition holds, for at most the given seconds of play.</summary>
+	protected static bool WaitFor(Func<bool> condition, float seconds = 20)
+	{
+		for (int i = 0; i < seconds * 10 && !condition(); i++) Host.Wait(0.1f);
+		return condition();
+	}
+
+	/// <summary>No obstacles or power-ups come, for tests that wait through rows.</summary>
+	protected static void Calm()
+	{
+		Game.GetComponent<ObstacleManager>().enabled = false;
+		Game.GetComponent<PowerUpsManager>().enabled = false;
+	}
+
+	/// <summary>What the game prints while the commands run.</summary>
+	protected static string Printed(params string[] commands)
+	{
+		TextWriter was = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try { Do(commands); }
+		finally { Console.SetOut(was); }
+		return output.ToString();
+	}
+
+	protected static bool Shown(GameObject panel) { return panel.activeInHierarchy; }
+
+	protected static T[] All<T>() { return Engine.SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray(); }
 
 	protected static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
 

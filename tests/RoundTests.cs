@@ -4,16 +4,230 @@ using Xunit;
 
 public class RoundTests : Play
 {
+	/// <summary>Shoots the letter whose going leaves the row's first formation.</summary>
+	static string ShootAFormation(GridManager row)
+	{
+		string form = row.possibleForm[0];
+		int i = Enumerable.Range(0, row.WordOnGrid.Length).First(k => row.WordOnGrid.Remove(k, 1) == form);
+		TapAt(row.transform.GetChild(i).gameObject);
+		Do("wait 1");
+		return form;
+	}
+
+	static GridManager FallingRow()
+	{
+		WaitFor(() => All<GridManager>().Any(g => g.transform.position.y < 1700 && g.transform.GetChild(0).CompareTag("Button")));
+		return All<GridManager>().First(g => g.transform.GetChild(0).CompareTag("Button"));
+	}
+
+	static void HitByObstacle()
+	{
+		WaitFor(() => Tagged("Obstacle").Length > 0);
+		GameObject obstacle = Tagged("Obstacle")[0];
+		TapAt(obstacle);
+		WaitFor(() => Shown(Game.WatchVideoPnl) || !Shown(Game.Ship));
+	}
+
 	[Fact]
-	public void EndlessRoundScoresAFormedWord()
+	public void EndlessRoundScoresWordsTurnsThreeTilesToCoinsAndPaysTheStageBonus()
 	{
 		StartRound();
+		Calm();
+		GridManager row = FallingRow();
+		Assert.Contains(row.Word, Game.listCall.QuestionList.Select(q => q.word));
+		string form = ShootAFormation(row);
+		Assert.Equal(form.Length, GameManager.totalScore);
+		Assert.Contains("words found: " + form, Screen);
+		Assert.Equal(3, row.transform.Cast<Transform>().Count(t => t.CompareTag("LetterCoin")));
+		TapAt(row.transform.GetChild(0).gameObject);
+		Do("wait 30");
+		Assert.True(GameManager.totalCoins >= GameManager.stageBonus + 1);
+		Assert.Equal(1, Game.stageBonusCount);
+		Assert.Equal(1, StageCalulator.stageNum);
+		Assert.Equal(-46f, Game.GridPrefab.GetComponent<ConstantForce>().force.y, 2);
+	}
+
+	[Fact]
+	public void TapHeldAndTiltMoveTheShip()
+	{
+		StartRound();
+		Do("click ChangeControls", "click ChangeControls", "wait 2");
+		float x = Game.Ship.transform.position.x;
+		Do("hold left", "wait 0.5", "release");
+		Assert.True(Game.Ship.transform.position.x < x - 100);
+		Do("click ChangeControls", "click ChangeControls", "tilt 0.5", "wait 0.5", "tilt 0");
+		Assert.True(Game.Ship.transform.position.x > x);
+	}
+
+	[Fact]
+	public void LevelRoundShowsTheHintAndCompletesAfterThreeRows()
+	{
+		StartRound("Btn_ToLevels");
+		Calm();
+		Assert.Equal("Hint: A machine with wings that flies", Game.specialNoteTxt.text);
+		Assert.True(Shown(Game.LevelProgress.gameObject));
+		for (int r = 0; r < 3; r++)
+		{
+			GridManager row = FallingRow();
+			Assert.Equal(Game.listCall.QuestionList[r].word, row.Word);
+			for (int shot = 0; shot < 3; shot++)
+			{
+				TapAt(row.transform.GetChild(0).gameObject);
+				Do("wait 1");
+				if (r == 0 && shot == 0) Assert.Empty(Game.WordsFound);
+			}
+			Assert.Equal(r + 1, Game.LevelProgress.value);
+		}
+		Assert.Contains("net", Game.WordsFound);
+		Assert.True(Shown(Game.levelcomplete));
+		Assert.Equal(14, ListCall.listIndexForLevel);
+	}
+
+	[Fact]
+	public void ObstacleHitEndsTheRoundWithScorePanelAndCoinTally()
+	{
+		StartRound();
+		GameManager.totalCoins = 30;
+		HitByObstacle();
+		string printed = Printed("click WatchVidNo", "wait 5");
+		Assert.True(Shown(Game.Pnl_Score));
+		Assert.Equal("Stage bonus : 0 coins", Game.stageBonusGameOverTxt.text);
+		WordsFoundMenu list = Game.wordsFoundPanel.GetComponentInChildren<WordsFoundMenu>();
+		Assert.StartsWith(Game.WordsFound.Count + " Word", list.wordFoundLabel.text);
+		Assert.Equal(Game.WordsFound.Count, list.transform.childCount);
+		Assert.Equal(30, PlayerPrefs.GetInt("CoinValue"));
+		Assert.False(Shown(Game.addCoinsPanel));
+		Assert.Contains("(interstitial ad)", printed);
+		GameManager before = Game;
+		Do("click Restart", "wait 0.1");
+		Assert.NotSame(before, Game);
+		Assert.True(Shown(Game.MainMenu));
+	}
+
+	[Fact]
+	public void RestartWaitsForTheCoinTally()
+	{
+		StartRound();
+		GameManager.totalCoins = 100;
+		Do("click RunDestroyerCoroutine", "wait 0.5", "click Restart", "wait 0.1");
+		Assert.True(Shown(Game.Pnl_Score));
+		Do("wait 2", "click Btn_Replay", "wait 0.1");
+		Assert.False(Shown(Game.Pnl_Score));
+		Assert.Equal(100, PlayerPrefs.GetInt("CoinValue"));
+	}
+
+	[Fact]
+	public void WatchingTheVideoRevivesTheShip()
+	{
+		StartRound();
+		HitByObstacle();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("(rewarded video ad)", Printed("click WatchVidYes", "wait 1"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Shown(Game.Ship));
+		Assert.False(Game.Ship.GetComponent<EdgeCollider2D>().enabled);
+		Assert.False(Shown(Game.Pnl_Score));
+	}
+
+	[Fact]
+	public void BombTurnsObstaclesIntoCoinsThatScoreAndTheMagnetPullsThem()
+	{
+		StartRound();
+		WaitFor(() => Tagged("Obstacle").Length > 0);
+		Game.GetComponent<ObstacleManager>().enabled = false;
+		// Away from the obstacle and its alarm's shot.
+		Do(Tagged("Obstacle")[0].transform.position.x < 540 ? "tap 1000 300" : "tap 100 300");
+		WaitFor(() => Tagged("Obstacle")[0].transform.position.y < 1000);
+		Object.Instantiate(Game.GetComponent<PowerUpsManager>().powerUps[3], Game.PowerUps.transform.GetChild(0)).transform.position = Game.Ship.transform.position;
+		Do("wait 0.1");
+		Assert.Equal(1, GameManager.totalScore);
+		Assert.Single(Tagged("Coin"));
+		WaitFor(() => Tagged("Coin").Length == 0);
+		Assert.Equal(1, GameManager.totalCoins);
+	}
+
+	[Theory]
+	[InlineData(0, "freeze")]
+	[InlineData(1, "double")]
+	[InlineData(2, "shield")]
+	[InlineData(4, "timeDown")]
+	[InlineData(5, "timeUp")]
+	[InlineData(6, "coinLoss")]
+	public void EachPowerUpTakesEffectWhenTheShipTouchesIt(int index, string effect)
+	{
+		StartRound();
+		Calm();
 		Do("wait 8");
-		GridManager row = Object.FindObjectOfType<GridManager>();
-		Assert.Equal(StageCalulator.preCounter, 0);
-		Assert.Contains(row.Word, Object.FindObjectOfType<ListCall>().QuestionList.Select(q => q.word));
-		TapAt(row.transform.GetChild(row.Word.Length - 1).gameObject);
-		Do("wait 1");
-		Assert.Equal(row.Word.Length - 1, row.WordOnGrid.Length);
+		Object.Instantiate(Game.GetComponent<PowerUpsManager>().powerUps[index], Game.PowerUps.transform.GetChild(0)).transform.position = Game.Ship.transform.position;
+		Do("wait 0.5");
+		switch (effect)
+		{
+			case "freeze":
+				Assert.True(ShipController.puf);
+				float y = Object.FindObjectOfType<GridManager>().transform.position.y;
+				Do("wait 1");
+				Assert.Equal(y, Object.FindObjectOfType<GridManager>().transform.position.y);
+				break;
+			case "double": Assert.Equal("laser", Fire().name); break;
+			case "shield": Assert.True(Shown(Game.Ship.transform.GetChild(1).gameObject)); break;
+			case "timeDown": Assert.Equal(0.3f, Time.timeScale); break;
+			case "timeUp":
+				Assert.Equal(3.5f, Time.timeScale);
+				Assert.Contains(GameManager.totalCoins, new[] { 50, 100, 150, 200 });
+				break;
+			case "coinLoss": Assert.Equal(-1, GameManager.totalCoins); break;
+		}
+		Do("wait 18");
+		Assert.False(ShipController.puf || ShipController.pud || Shown(Game.Ship.transform.GetChild(1).gameObject));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	static Sprite Fire()
+	{
+		Do("click Fire");
+		return Tagged("Bullet").Last().GetComponent<UnityEngine.UI.Image>().sprite;
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TemporaryShipOfferRestartsTheRound(bool yes)
+	{
+		StartRound();
+		Do("click RunDestroyerCoroutine", "wait 3");
+		string printed = Printed(yes ? "click Btn_YesToTempShip" : "click Btn_NoToTempShip", "wait 0.1");
+		Assert.Equal(yes, printed.Contains("(rewarded video ad)"));
+		Assert.False(Shown(Game.Pnl_Score));
+		Assert.True(Shown(Game.Ship));
+		Assert.Equal(0, GameManager.totalScore);
+	}
+
+	[Theory]
+	[InlineData(-25f, -31.25f)]
+	[InlineData(-40f, -46f)]
+	[InlineData(-50f, -52.5f)]
+	[InlineData(-56f, -56f)]
+	public void SpeedStepsEveryThirtySecondsByTier(float force, float expected)
+	{
+		StartRound();
+		Calm();
+		Game.GridPrefab.GetComponent<ConstantForce>().force = new Vector3(0, force, 0);
+		Do("wait 32");
+		Assert.Equal(expected, Game.GridPrefab.GetComponent<ConstantForce>().force.y, 2);
+		Assert.Equal(expected / force, Game.ObstaclePrefab.GetComponent<ConstantForce2D>().force.y / -40f, 2);
+	}
+
+	[Fact]
+	public void ExpertUnlocksOnTheSecondRowTurnedToCoins()
+	{
+		Do("click mainmenu", "click OnLogIn");
+		StartRound();
+		Calm();
+		ShootAFormation(FallingRow());
+		Assert.Equal(1, GameManager.counterExpert);
+		Do("wait 8");
+		ShootAFormation(FallingRow());
+		Assert.Equal(2, GameManager.counterWordsworth);
+		Assert.Contains("ACHIEVEMENT_ID_EXPERT", Printed("click ShowAchievements"));
 	}
 }
