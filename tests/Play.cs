@@ -94,4 +94,21 @@ public abstract class Play : IDisposable
 
 	/// <summary>Taps where a tile or obstacle is: the ship moves under it and fires.</summary>
 	protected static void TapAt(GameObject target) { Do("tap " + (int)target.transform.position.x + " 300"); }
+
+	/// <summary>Shoots the letter whose going leaves the row's first formation.</summary>
+	protected static string ShootAFormation(GridManager row)
+	{
+		string form = row.possibleForm[0];
+		int i = Enumerable.Range(0, row.WordOnGrid.Length).First(k => row.WordOnGrid.Remove(k, 1) == form);
+		TapAt(row.transform.GetChild(i).gameObject);
+		Do("wait 1");
+		return form;
+	}
+
+	protected static GridManager FallingRow()
+	{
+		WaitFor(() => All<GridManager>().Any(g => g.transform.position.y < 1700 && g.transform.GetChild(0).CompareTag("Button")));
+		return All<GridManager>().First(g => g.transform.GetChild(0).CompareTag("Button"));
+	}
+
 }

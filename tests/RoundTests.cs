@@ -4,22 +4,6 @@ using Xunit;
 
 public class RoundTests : Play
 {
-	/// <summary>Shoots the letter whose going leaves the row's first formation.</summary>
-	static string ShootAFormation(GridManager row)
-	{
-		string form = row.possibleForm[0];
-		int i = Enumerable.Range(0, row.WordOnGrid.Length).First(k => row.WordOnGrid.Remove(k, 1) == form);
-		TapAt(row.transform.GetChild(i).gameObject);
-		Do("wait 1");
-		return form;
-	}
-
-	static GridManager FallingRow()
-	{
-		WaitFor(() => All<GridManager>().Any(g => g.transform.position.y < 1700 && g.transform.GetChild(0).CompareTag("Button")));
-		return All<GridManager>().First(g => g.transform.GetChild(0).CompareTag("Button"));
-	}
-
 	static void HitByObstacle()
 	{
 		WaitFor(() => Tagged("Obstacle").Length > 0);
@@ -132,6 +116,9 @@ public class RoundTests : Play
 	[Fact]
 	public void BombTurnsObstaclesIntoCoinsThatScoreAndTheMagnetPullsThem()
 	{
+		Do("click mainmenu", "click OnLogIn");
+		GameManager.counterDestroyer = 49;
+		PlayerPrefs.SetInt("counterDestroyer", 0);
 		StartRound();
 		WaitFor(() => Tagged("Obstacle").Length > 0);
 		Game.GetComponent<ObstacleManager>().enabled = false;
@@ -144,6 +131,7 @@ public class RoundTests : Play
 		Assert.Single(Tagged("Coin"));
 		WaitFor(() => Tagged("Coin").Length == 0);
 		Assert.Equal(1, GameManager.totalCoins);
+		Assert.Contains("ACHIEVEMENT_ID_PLACEHOLDER", Printed("click ShowAchievements"));
 	}
 
 	[Theory]

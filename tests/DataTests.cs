@@ -1,0 +1,40 @@
+using System.Linq;
+using Xunit;
+
+public class DataTests : Play
+{
+	[Theory]
+	[InlineData(0, 1, 10)]
+	[InlineData(1, 11, 118)]
+	public void EachStageReadsThreeFollowingRowsOfItsOwn(int stage, int first, int last)
+	{
+		Do("click mainmenu");
+		StageCalulator.stageNum = stage;
+		for (int draw = 0; draw < 30; draw++)
+		{
+			Game.listCall.OnComplete();
+			int[] rows = Game.listCall.QuestionList.Select(q => int.Parse(q.index)).ToArray();
+			Assert.Equal(new[] { rows[0], rows[0] + 1, rows[0] + 2 }, rows);
+			Assert.InRange(rows[0], first, last - 2);
+			Assert.All(Game.listCall.QuestionList, q => Assert.Equal(stage.ToString(), q.stage));
+			Assert.Equal(Game.listCall.QuestionList[0].formations.Split(' '), Game.listCall.AnswerList[0].formation);
+		}
+	}
+
+	[Fact]
+	public void LevelsReadTheThreeRowsAtTheLevelIndex()
+	{
+		Do("click mainmenu");
+		ListCall.listIndexForLevel = 14;
+		Game.listCall.OnCompleteForLevel();
+		Assert.Equal(new[] { "14", "15", "16" }, Game.listCall.QuestionList.Select(q => q.index));
+	}
+
+	[Fact]
+	public void QuestionReadsTheTenFieldsOfARow()
+	{
+		Question q = new Question("11,planet,6,plane plant,2,1,,,plane,A machine with wings\r");
+		Assert.Equal(new[] { "11", "planet", "6", "plane plant", "2", "1", "plane", "A machine with wings" },
+			new[] { q.index, q.word, q.wordLength, q.formations, q.numOfFormations, q.stage, q.specialWord, q.defination });
+	}
+}
