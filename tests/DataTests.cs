@@ -22,19 +22,15 @@ public class DataTests : Play
 	}
 
 	[Fact]
-	public void LevelsReadTheThreeRowsAtTheLevelIndex()
+	public void LevelsReadTheThreeRowsAtTheLevelIndexWithTheirHint()
 	{
 		Do("click mainmenu");
+		Game.listCall.OnCompleteForLevel();
+		Question q = Game.listCall.QuestionList[0];
+		Assert.Equal(new[] { "11", "planet", "6", "1", "plane", "A machine with wings that flies" }, new[] { q.index, q.word, q.wordLength, q.stage, q.specialWord, q.defination });
+		Assert.Equal(q.formations.Split(' ').Length.ToString(), q.numOfFormations);
 		ListCall.listIndexForLevel = 14;
 		Game.listCall.OnCompleteForLevel();
 		Assert.Equal(new[] { "14", "15", "16" }, Game.listCall.QuestionList.Select(q => q.index));
-	}
-
-	[Fact]
-	public void QuestionReadsTheTenFieldsOfARow()
-	{
-		Question q = new Question("11,planet,6,plane plant,2,1,,,plane,A machine with wings\r");
-		Assert.Equal(new[] { "11", "planet", "6", "plane plant", "2", "1", "plane", "A machine with wings" },
-			new[] { q.index, q.word, q.wordLength, q.formations, q.numOfFormations, q.stage, q.specialWord, q.defination });
 	}
 }

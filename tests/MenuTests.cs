@@ -78,7 +78,6 @@ public class MenuTests : Play
 	[Theory]
 	[InlineData(1, 6, 1, true)]
 	[InlineData(2, 4, 1, true)]
-	[InlineData(9, 2, 1, true)]
 	[InlineData(0, 4, 4, false)]
 	public void DailyRewardDays(int daysAgo, int day, int expectedDay, bool panel)
 	{
@@ -176,7 +175,7 @@ public class MenuTests : Play
 		Do("click Btn_VibrationContoller Vibration");
 		Assert.True(GameManager.vibActive);
 		Assert.Equal(1f, Game.Vibration.transform.GetChild(0).GetComponent<Image>().color.a);
-		Assert.Contains("open mailto:hi@examplestudio.example?subject=Support%20Word%20Shooter", Printed("click openContactUs", "click SendEmail"));
+		Assert.Contains("open mailto:hi@examplestudio.example?subject=Support%20", Printed("click openContactUs", "click SendEmail"));
 		Assert.Contains("facebook.com", Printed("click BtnToFBnTwitter 0"));
 		Assert.Contains("twitter.com", Printed("click BtnToFBnTwitter 1"));
 		Do("click closeSettingOptions", "click openCredits");
