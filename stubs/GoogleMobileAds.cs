@@ -22,15 +22,10 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		public bool shown;
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 		public void LoadAd(AdRequest request) { }
-		public void Show()
-		{
-			shown = true;
-			Console.WriteLine("(banner ad)");
-		}
-		public void Hide() { shown = false; }
+		public void Show() { Console.WriteLine("(banner ad)"); }
+		public void Hide() { }
 	}
 
 	public class InterstitialAd
@@ -47,11 +42,7 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class Reward : EventArgs
-	{
-		public string Type;
-		public double Amount;
-	}
+	public class Reward : EventArgs { }
 
 	public class RewardBasedVideoAd
 	{
@@ -69,7 +60,7 @@ namespace GoogleMobileAds.Api
 			if (!loaded) return;
 			loaded = false;
 			Console.WriteLine("(rewarded video ad)");
-			OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+			OnAdRewarded?.Invoke(this, new Reward());
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}

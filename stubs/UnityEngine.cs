@@ -24,7 +24,6 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
-		public override string ToString() { return name; }
 
 		public static T Instantiate<T>(T original) where T : Object { return Engine.Clone(original, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Engine.Clone(original, parent); }
@@ -311,10 +310,8 @@ namespace UnityEngine
 			{
 				if (g.transform.parent == null && !g.keep) DestroyNow(g);
 			}
-			loading = true;
 			int first = objects.Count;
-			try { Scenes[index].Value(); }
-			finally { loading = false; }
+			Quietly(Scenes[index].Value);
 			foreach (GameObject g in objects.Skip(first).Where(o => o.transform.parent == null).ToArray())
 			{
 				if (g.activeInHierarchy) Activate(g);
