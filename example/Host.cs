@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -68,24 +67,18 @@ public static class Host
 	/// <summary>Presses a button: the public method of an active behaviour, GameManager first.</summary>
 	static void Click(string method, string arg)
 	{
-		var owners = UnityEngine.Object.FindObjectOfType<GameManager>() is GameManager gm ? new MonoBehaviour[] { gm } : new MonoBehaviour[0];
-		foreach (MonoBehaviour b in owners.Concat(Behaviours()))
+		foreach (MonoBehaviour b in Behaviours().OrderBy(b => b is GameManager ? 0 : 1))
 		{
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
 			if (m == null) continue;
 			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Select(p => p.ParameterType == typeof(int) ? int.Parse(arg) : p.ParameterType == typeof(string) ? arg : (object)FindObject(arg)?.GetComponent<Component>(p.ParameterType)).ToArray();
+			object[] args = ps.Select(p => p.ParameterType == typeof(int) ? int.Parse(arg) : p.ParameterType == typeof(string) ? arg : (object)FindObject(arg)?.GetComponent(p.ParameterType)).ToArray();
 			m.Invoke(b, args);
 			return;
 		}
 		Button button = FindObject(method)?.GetComponent<Button>();
 		if (button != null) button.onClick.Invoke();
 		else Console.WriteLine("no button " + method);
-	}
-
-	static T GetComponent<T>(this GameObject g, Type t) where T : class
-	{
-		return (T)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(t).Invoke(g, null);
 	}
 
 	static IEnumerable<MonoBehaviour> Behaviours()

@@ -123,18 +123,8 @@ public static class Scenes
 			GameObject g = Field(f.Name, canvas);
 			if (t == typeof(GameObject)) f.SetValue(b, g);
 			else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(b, g.transform);
-			else f.SetValue(b, g.GetComponent(t) ?? Add(g, t));
+			else f.SetValue(b, g.GetComponent(t) ?? g.AddComponent(t));
 		}
-	}
-
-	static object Add(GameObject g, Type t)
-	{
-		return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(g, null);
-	}
-
-	static object GetComponent(this GameObject g, Type t)
-	{
-		return typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(t).Invoke(g, null);
 	}
 
 	static void BuildMain()

@@ -87,6 +87,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public Component GetComponent(Type t)
+		{
+			return components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
+		}
+
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		public T GetComponentInChildren<T>()
@@ -112,9 +117,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T AddComponent<T>() where T : Component, new()
+		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type t)
 		{
-			T c = new T();
+			Component c = (Component)Activator.CreateInstance(t);
 			c.gameObject = this;
 			components.Add(c);
 			if (c is Behaviour b && activeInHierarchy) Engine.Wake(b);
