@@ -297,6 +297,7 @@ public class GameManager : MonoBehaviour {
         // This runs before the panels below are hidden. RewardPanel is not among them, so a reward
         // panel shown here stays visible.
         CheckForDailyRewards();
+        DayCounter.text = DayNumber.ToString();
 
         UpperTrigger.transform.GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 500, 0);
 
@@ -1572,6 +1573,7 @@ public class GameManager : MonoBehaviour {
             }
             yield return new WaitForSeconds(0.05f);
         }
+        ShowMainMenu();
     }
 
     public void whenPointerUp()

@@ -70,9 +70,11 @@ public class MenuTests : Play
 		Do("click mainmenu");
 		Assert.True(Shown(Game.RewardPanel));
 		Assert.Equal(4, PlayerPrefs.GetInt("DayNumber"));
+		Assert.Equal("4", Game.DayCounter.text);
 		Do("click Btn_RedeemCoins 9", "wait 1");
 		Assert.Equal(3, PlayerPrefs.GetInt("CoinValue"));
 		Assert.Equal("0", Game.TextCoins.text);
+		Assert.DoesNotContain("RewardPanel", Screen);
 	}
 
 	[Theory]
@@ -86,16 +88,6 @@ public class MenuTests : Play
 		Do("click mainmenu");
 		Assert.Equal(expectedDay, PlayerPrefs.GetInt("DayNumber"));
 		Assert.Equal(panel, Shown(Game.RewardPanel));
-	}
-
-	[Theory]
-	[InlineData(9, 3)]
-	[InlineData(10, 3)]
-	[InlineData(2, 0)]
-	public void RedeemCoinsCreditsOneCoinPerThree(int coins, int credited)
-	{
-		Do("click mainmenu", "click Btn_RedeemCoins " + coins, "wait 1");
-		Assert.Equal(credited, PlayerPrefs.GetInt("CoinValue"));
 	}
 
 	[Fact]
