@@ -479,9 +479,7 @@ public class GameManager : MonoBehaviour {
             }
             else if(MultiplayerFinish.activeSelf)
             {
-                MultiplayerBase.instance.StopAllCoroutines();
-                MultiplayerFinish.SetActive(false);
-                MainMenu.SetActive(true);
+                GoToHome();
             }
             else if (shopPanel.activeSelf)
             {
@@ -493,6 +491,7 @@ public class GameManager : MonoBehaviour {
                 {
                     Pnl_Score.SetActive(false);
                     Pnl_QuitGame.SetActive(true);
+                    Time.timeScale = 0f;
                     if(AdsManager.s_instance.bannerView != null)
                         AdsManager.s_instance.bannerView.Hide();
                 }
@@ -500,12 +499,7 @@ public class GameManager : MonoBehaviour {
                 {
                     // An online round has no quit prompt: Escape leaves the room and returns
                     // straight to the menu.
-                    PhotonNetwork.LeaveRoom(true);
-                    MultiplayerBase.instance.StopAllCoroutines();
-                    GameScene.SetActive(false);
-                    MainMenu.SetActive(true);
-                    if (AdsManager.s_instance.bannerView != null)
-                        AdsManager.s_instance.bannerView.Hide();
+                    GoToHome();
                 }
             }
             else if (GameScene.activeInHierarchy && Pnl_QuitGame.activeInHierarchy)
@@ -1059,6 +1053,12 @@ public class GameManager : MonoBehaviour {
             Pnl_QuitGame.SetActive(true);
         }
 
+        // A round that is showing ends through the scene reload, as every other way out does.
+        if (GameScene.activeInHierarchy)
+        {
+            Restart();
+        }
+
         StageCountTrigger.GetComponent<StageCalulator>().enabled = false;
         GameScene.SetActive(false);
         MultiplayerLobbyPanel.SetActive(false);
@@ -1465,6 +1465,8 @@ public class GameManager : MonoBehaviour {
         PowerUpDisplay.SetActive(false);
 
         Ship.SetActive(true);
+        pauseBtn.SetActive(true);
+        StartIncrementer();
 
         // Destroy takes effect at the end of the frame, so removing children does not disturb this
         // loop over the transform.

@@ -79,6 +79,7 @@ public class MultiplayerBase : MonoBehaviour
         if (PhotonNetwork.room != null)
         {
             PhotonNetwork.LeaveRoom();
+            GameManager.instance.Restart();
         }
     }
 }

@@ -35,6 +35,7 @@ public class StageCalulator : MonoBehaviour
         preCounter = 0;
         localIncrementForListCall = 0;
         stageNum = 0;
+        GameManager.instance.stageBonusCount = 0;
 
         if (!GameManager.PlayingLevels)
         {

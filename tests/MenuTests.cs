@@ -120,14 +120,24 @@ public class MenuTests : Play
 		Assert.Equal(y, Game.GridContainer.transform.GetChild(0).position.y);
 		Do("click ResumeGame", "wait 1");
 		Assert.True(Game.GridContainer.transform.GetChild(0).position.y < y);
+		Do("click PauseGame", "click GoToHome");
+		Assert.True(Shown(Game.MainMenu));
+		Do("click Btn_Play", "wait 1");
+		Assert.Single(All<GridManager>());
 	}
 
 	[Fact]
 	public void BackKeyInARoundAsksToQuitAndThenRestarts()
 	{
 		StartRound();
-		Do("key Escape");
+		Do("wait 8", "key Escape");
 		Assert.True(Shown(Game.Pnl_QuitGame));
+		float y = Game.GridContainer.transform.GetChild(0).position.y;
+		Do("wait 1");
+		Assert.Equal(y, Game.GridContainer.transform.GetChild(0).position.y);
+		Do("click noQuit", "wait 1");
+		Assert.True(Game.GridContainer.transform.GetChild(0).position.y < y);
+		Do("key Escape");
 		GameManager before = Game;
 		Do("key Escape");
 		Assert.NotSame(before, Game);

@@ -16,16 +16,27 @@ public class OnlineTests : Play
 		Calm();
 	}
 
-	[Fact]
-	public void OpponentCrashWinsTheMatchAndHomeLeavesTheRoom()
+	[Theory]
+	[InlineData("click GoToHome")]
+	[InlineData("key Escape")]
+	[InlineData("in match")]
+	public void OpponentCrashWinsTheMatchAndEveryWayHomeLeavesTheRoomAndTheRound(string home)
 	{
 		Match();
-		Do("wait 3", "opponent dead", "wait 0.5");
-		Assert.True(Shown(Game.MultiplayerFinish));
-		Assert.Equal("You Win !\nOpponent Crashed", Result);
-		Do("click GoToHome");
+		Do("wait 8");
+		if (home == "in match") Do("key Escape");
+		else
+		{
+			Do("opponent dead", "wait 0.5");
+			Assert.True(Shown(Game.MultiplayerFinish));
+			Assert.Equal("You Win !\nOpponent Crashed", Result);
+			Do(home);
+		}
 		Assert.True(Shown(Game.MainMenu));
 		Assert.Null(PhotonNetwork.room);
+		Do("click OpenMultiplayerLobby", "click FindMatch", "wait 1");
+		Assert.Single(All<GridManager>());
+		Assert.Empty(Tagged("Obstacle"));
 	}
 
 	[Theory]

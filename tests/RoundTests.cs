@@ -89,15 +89,24 @@ public class RoundTests : Play
 	}
 
 	[Fact]
-	public void RestartWaitsForTheCoinTally()
+	public void ReplayWaitsForTheCoinTallyThenStartsTheRoundClean()
 	{
 		StartRound();
+		Calm();
+		Do("wait 40");
+		Assert.Equal(1, Game.stageBonusCount);
 		GameManager.totalCoins = 100;
 		Do("click RunDestroyerCoroutine", "wait 0.5", "click Restart", "wait 0.1");
 		Assert.True(Shown(Game.Pnl_Score));
 		Do("wait 2", "click Btn_Replay", "wait 0.1");
 		Assert.False(Shown(Game.Pnl_Score));
 		Assert.Equal(100, PlayerPrefs.GetInt("CoinValue"));
+		Assert.True(Shown(Game.pauseBtn));
+		Calm();
+		Do("wait 40");
+		Assert.Equal(-46f, Game.GridPrefab.GetComponent<ConstantForce>().force.y, 2);
+		Do("click RunDestroyerCoroutine", "wait 1");
+		Assert.Equal("Stage bonus : 25 coins", Game.stageBonusGameOverTxt.text);
 	}
 
 	[Fact]
