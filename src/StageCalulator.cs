@@ -43,6 +43,8 @@ public class StageCalulator : MonoBehaviour
         }
         else
         {
+            // Level n reads its three rows from row 8 + 3n, so level 1 starts at row 11.
+            ListCall.listIndexForLevel = 8 + 3 * GameManager.checkPoint;
             GameManager.instance.GetComponent<ListCall>().OnCompleteForLevel();
         }
 
@@ -87,12 +89,15 @@ public class StageCalulator : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the level: the next level reads the three rows after this one's.
+    /// Ends the level: the next level reads the three rows after this one's, and the level
+    /// reached is saved as "CheckPoint" for the next launch.
     /// </summary>
     public void LevelIncrementer()
     {
         levelComplete = true;
         ListCall.listIndexForLevel += 3;
+        GameManager.checkPoint++;
+        PlayerPrefs.SetInt("CheckPoint", GameManager.checkPoint);
         GameManager.instance.levelcomplete.SetActive(true);
         GameManager.instance.LevelComplete();
     }

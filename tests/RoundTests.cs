@@ -64,7 +64,10 @@ public class RoundTests : Play
 		}
 		Assert.Contains("net", Game.WordsFound);
 		Assert.True(Shown(Game.levelcomplete));
-		Assert.Equal(14, ListCall.listIndexForLevel);
+		Relaunch();
+		Do("click mainmenu", "click Btn_ToLevels");
+		Assert.Equal("14", Game.listCall.QuestionList[0].index);
+		Assert.Equal(Game.listCall.QuestionList[0].word, FallingRow().Word);
 	}
 
 	[Fact]
