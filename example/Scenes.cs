@@ -75,7 +75,7 @@ public static class Scenes
 	// Where a field's object sits, when not straight under the canvas.
 	static readonly string[] layout =
 	{
-		"GameScene: Ship GridContainer Obstacles PowerUps StageCountTrigger UpperTrigger pauseBtn PowerUpDisplay LevelProgress Score gameplayCoins CoinValueGame topScorePanel MultiplayerScorePanel WelcomeNote specialNote ImgIconPU ImageFillPU ImgIconSU ImageFillSU leftBtn rightBtn shootBtn",
+		"GameScene: Ship GridContainer Obstacles PowerUps StageCountTrigger UpperTrigger pauseBtn PowerUpDisplay LevelProgress Score gameplayCoins CoinValueGame topScorePanel MultiplayerScorePanel WelcomeNote specialNote ImgIconPU ImageFillPU ImgIconSU ImageFillSU leftBtn rightBtn shootBtn Pnl_RequestTempShip",
 		"MainMenu: PlayBtn MenuBt Title Bg CoinValue1",
 		"SettingsInfo: signinGO signOutGO VolumeTxt Vibration controlsImage",
 		"Help: inHelpLeft inHelpOk inHelpRight inHelpCentre inHelpBtnNext inHelpBtnOk",

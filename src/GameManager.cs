@@ -1405,12 +1405,13 @@ public class GameManager : MonoBehaviour {
         ReloadPlayScreen();
     }
 
-    //reset Play
+    //reset Play: the temporary ship offer comes first, and both its answers replay
     public void Btn_Replay()
     {
         if (!addCoinsPanel.activeInHierarchy)
         {
-            ReloadPlayScreen();
+            Pnl_Score.SetActive(false);
+            Pnl_RequestTempShip.SetActive(true);
         }
     }
 

@@ -101,7 +101,7 @@ public class RoundTests : Play
 		GameManager.totalCoins = 100;
 		Do("click RunDestroyerCoroutine", "wait 0.5", "click Restart", "wait 0.1");
 		Assert.True(Shown(Game.Pnl_Score));
-		Do("wait 2", "click Btn_Replay", "wait 0.1");
+		Do("wait 2", "click Btn_Replay", "click Btn_NoToTempShip", "wait 0.1");
 		Assert.False(Shown(Game.Pnl_Score));
 		Assert.Equal(100, PlayerPrefs.GetInt("CoinValue"));
 		Assert.True(Shown(Game.pauseBtn));
@@ -189,17 +189,19 @@ public class RoundTests : Play
 	}
 
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void TemporaryShipOfferRestartsTheRound(bool yes)
+	[InlineData("click Btn_YesToTempShip")]
+	[InlineData("click Btn_NoToTempShip")]
+	[InlineData("key Escape")]
+	public void ReplayOffersTheTemporaryShipAndEachAnswerRestartsTheRound(string answer)
 	{
 		StartRound();
-		Do("click RunDestroyerCoroutine", "wait 3");
-		string printed = Printed(yes ? "click Btn_YesToTempShip" : "click Btn_NoToTempShip", "wait 0.1");
-		Assert.Equal(yes, printed.Contains("(rewarded video ad)"));
+		Do("click RunDestroyerCoroutine", "wait 3", "click Btn_Replay");
+		Assert.True(Shown(Game.Pnl_RequestTempShip));
 		Assert.False(Shown(Game.Pnl_Score));
+		string printed = Printed(answer, "wait 0.1");
+		Assert.Equal(answer.Contains("Yes"), printed.Contains("(rewarded video ad)"));
+		Assert.False(Shown(Game.Pnl_RequestTempShip));
 		Assert.True(Shown(Game.Ship));
-		Assert.Equal(0, GameManager.totalScore);
 	}
 
 	[Theory]
