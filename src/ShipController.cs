@@ -846,8 +846,8 @@ public class ShipController : MonoBehaviour
         lostCoinEffect.SetActive(true);
         lostCoinEffect.GetComponent<Text>().text = " " + inc.ToString() + " coins";
 
-        // Subtracts one coin with no floor, so the total can drop below zero.
-        GameManager.totalCoins += inc;
+        // Subtracts one coin; with none left the round's coins stay at zero.
+        GameManager.totalCoins = Mathf.Max(0, GameManager.totalCoins + inc);
 
         yield return new WaitForSeconds(1f);
 

@@ -137,7 +137,7 @@ public class RoundTests : Play
 		// Away from the obstacle and its alarm's shot.
 		Do(Tagged("Obstacle")[0].transform.position.x < 540 ? "tap 1000 300" : "tap 100 300");
 		WaitFor(() => Tagged("Obstacle")[0].transform.position.y < 1000);
-		Object.Instantiate(Game.GetComponent<PowerUpsManager>().powerUps[3], Game.PowerUps.transform.GetChild(0)).transform.position = Game.Ship.transform.position;
+		DropOnShip(3);
 		Do("wait 0.1");
 		Assert.Equal(1, GameManager.totalScore);
 		Assert.Single(Tagged("Coin"));
@@ -158,7 +158,7 @@ public class RoundTests : Play
 		StartRound();
 		Calm();
 		Do("wait 8");
-		Object.Instantiate(Game.GetComponent<PowerUpsManager>().powerUps[index], Game.PowerUps.transform.GetChild(0)).transform.position = Game.Ship.transform.position;
+		DropOnShip(index);
 		Do("wait 0.5");
 		switch (effect)
 		{
@@ -175,11 +175,23 @@ public class RoundTests : Play
 				Assert.Equal(3.5f, Time.timeScale);
 				Assert.Contains(GameManager.totalCoins, new[] { 50, 100, 150, 200 });
 				break;
-			case "coinLoss": Assert.Equal(-1, GameManager.totalCoins); break;
+			case "coinLoss":
+				Assert.Equal(0, GameManager.totalCoins);
+				GameManager.totalCoins = 5;
+				DropOnShip(index);
+				Do("wait 0.5");
+				Assert.Equal(4, GameManager.totalCoins);
+				break;
 		}
 		Do("wait 18");
 		Assert.False(ShipController.puf || ShipController.pud || Shown(Game.Ship.transform.GetChild(1).gameObject));
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	/// <summary>A power-up falls onto the ship.</summary>
+	static void DropOnShip(int powerUp)
+	{
+		Object.Instantiate(Game.GetComponent<PowerUpsManager>().powerUps[powerUp], Game.PowerUps.transform.GetChild(0)).transform.position = Game.Ship.transform.position;
 	}
 
 	static Sprite Fire()
