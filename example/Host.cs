@@ -64,16 +64,26 @@ public static class Host
 		return !Application.quitting;
 	}
 
-	/// <summary>Presses a button: the public method of an active behaviour, GameManager first.</summary>
+	/// <summary>Presses a button: the public method of an active behaviour, GameManager first. The store's
+	/// purchase callback is no button. A script's exception is logged and play goes on, as in Unity.</summary>
 	static void Click(string method, string arg)
 	{
+		if (method == "NoAdsCallBack")
+		{
+			Console.WriteLine("no button " + method);
+			return;
+		}
 		foreach (MonoBehaviour b in Behaviours().OrderBy(b => b is GameManager ? 0 : 1))
 		{
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
 			if (m == null) continue;
 			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Select(p => p.ParameterType == typeof(int) ? int.Parse(arg) : p.ParameterType == typeof(string) ? arg : (object)FindObject(arg)?.GetComponent(p.ParameterType)).ToArray();
-			m.Invoke(b, args);
+			try
+			{
+				object[] args = ps.Select(p => p.ParameterType == typeof(int) ? int.Parse(arg) : p.ParameterType == typeof(string) ? arg : (object)FindObject(arg)?.GetComponent(p.ParameterType)).ToArray();
+				m.Invoke(b, args);
+			}
+			catch (Exception ex) { Debug.LogError((ex.InnerException ?? ex).ToString()); }
 			return;
 		}
 		Button button = FindObject(method)?.GetComponent<Button>();
@@ -98,8 +108,9 @@ public static class Host
 		var shown = Engine.SceneObjects.Where(g => g.activeInHierarchy).ToList();
 		GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager>();
 		if (gm == null) return "splash screen\n";
-		var panels = typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(GameObject)).Select(f => f.GetValue(gm) as GameObject).Where(g => g != null && g.activeInHierarchy && g.transform.parent != null && g.transform.parent.name == "Canvas");
+		var panels = typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(GameObject)).Select(f => f.GetValue(gm) as GameObject).Where(g => g != null && g.activeInHierarchy);
 		s.AppendLine("panels: " + string.Join(" ", panels.Select(p => p.name)));
+		if (gm.LevelProgress.gameObject.activeInHierarchy) s.AppendLine("level progress " + gm.LevelProgress.value + " of " + gm.LevelProgress.maxValue);
 		s.AppendLine("score " + GameManager.totalScore + ", coins " + GameManager.totalCoins + ", saved coins " + PlayerPrefs.GetInt("CoinValue") + ", high score " + PlayerPrefs.GetInt("HighScore"));
 		foreach (GameObject g in shown)
 		{
@@ -110,7 +121,7 @@ public static class Host
 		{
 			s.Append("row " + grid.Word + " at y " + (int)grid.transform.position.y + ":");
 			foreach (Transform tile in grid.transform)
-				s.Append(" " + tile.GetChild(1).GetComponent<Text>().text + (tile.CompareTag("LetterCoin") ? "(coin)" : "") + "@" + (int)tile.position.x);
+				if (tile.gameObject.activeSelf) s.Append(" " + tile.GetChild(1).GetComponent<Text>().text + (tile.CompareTag("LetterCoin") ? "(coin)" : "") + "@" + (int)tile.position.x);
 			s.AppendLine();
 		}
 		foreach (GameObject g in shown.Where(g => g.CompareTag("Obstacle") || g.tag.StartsWith("Pow") || g.CompareTag("Coin")))

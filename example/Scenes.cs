@@ -141,7 +141,7 @@ public static class Scenes
 		Pool("Blast", canvas, Effect("BlastEffect"), 10);
 		Pool("Plus", canvas, Effect("PlusText", true), 10);
 		Pool("PlayerBlast", canvas, Effect("ShipBlast"), 2);
-		With<DestroyGarbage>(Make("Garbage", canvas, 540, -300), g => { Box2D(g.gameObject, 3000, 100); With<BoxCollider>(g.gameObject, c => { c.size = new Vector3(3000, 100, 100); c.isTrigger = true; }); });
+		With<DestroyGarbage>(Make("Garbage", canvas, 540, -300), g => { Box2D(g.gameObject, 3000, 100); With<BoxCollider>(g.gameObject, c => c.size = new Vector3(3000, 100, 100)); });
 		With<DestroyGarbage>(Make("GarbageTop", canvas, 540, 2300), g => Box2D(g.gameObject, 3000, 100));
 
 		// Panels first, so that the GameManager's Awake finds every one of them.
@@ -166,7 +166,7 @@ public static class Scenes
 		GameObject trigger = Field("StageCountTrigger", canvas);
 		trigger.transform.localPosition = new Vector3(540, 400, 0);
 		trigger.SetActive(false);
-		With<BoxCollider>(trigger, c => { c.size = new Vector3(3000, 20, 100); c.isTrigger = true; });
+		With<BoxCollider>(trigger, c => c.size = new Vector3(3000, 20, 100));
 		With<StageCalulator>(trigger);
 		GameObject upper = Field("UpperTrigger", canvas);
 		upper.transform.localPosition = new Vector3(540, 1000, 0);
@@ -208,8 +208,8 @@ public static class Scenes
 		Box2D(Pictured(Make("ShieldShip", ship.transform, active: false, tag: "ShieldShip")), 150, 150);
 		GameObject spawnPoint = Make("spawnPoint", ship.transform, 40, 90);
 		With<Text>(Make("LostCoins", ship.transform));
-		GameObject bullet = Faller(Pictured(Engine.Prefab(Make("Bullet", null, active: false, tag: "Bullet")), "bullet"));
-		bullet.GetComponent<ConstantForce2D>().force = Vector2.zero;
+		GameObject bullet = Pictured(Engine.Prefab(Make("Bullet", null, active: false, tag: "Bullet")), "bullet");
+		With<Rigidbody2D>(bullet);
 		Box2D(bullet, 20, 40);
 		GameObject bulletPool = Pool("BulletPool", ship.transform, bullet, 20);
 		With<BulletPoolManager>(bulletPool);
@@ -239,7 +239,7 @@ public static class Scenes
 		With<GridLayoutGroup>(grid);
 		With<Rigidbody>(grid);
 		With<ConstantForce>(grid);
-		With<BoxCollider>(grid, c => { c.size = new Vector3(600, 200, 100); c.isTrigger = true; });
+		With<BoxCollider>(grid, c => c.size = new Vector3(600, 200, 100));
 		gm.GridPrefab = grid;
 
 		GameObject obstacle = Faller(Pictured(Engine.Prefab(Make("Obstacle", null, tag: "Obstacle")), "alien"));

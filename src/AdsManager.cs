@@ -103,16 +103,8 @@ public class AdsManager : MonoBehaviour
         }
         else
         {
-            // The revive: time runs again, at double speed on ship 4, and the ship is briefly
-            // invincible.
-            if (PlayerPrefs.GetInt("CurrentShip") == 4)
-            {
-                Time.timeScale = 2f;
-            }
-            else
-            {
-                Time.timeScale = 1f;
-            }
+            // The revive: time runs again as on resuming, and the ship is briefly invincible.
+            GameManager.instance.ResumeGame();
             ShipController.instance.InvinceTime();
         }
     }

@@ -18,7 +18,7 @@ namespace GoogleMobileAds.Api
 		public static AdSize Banner = new AdSize();
 	}
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Bottom }
 
 	public class BannerView
 	{

@@ -13,8 +13,8 @@ namespace GooglePlayGames
 	{
 		static PlayGamesPlatform instance;
 		bool signedIn;
-		public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-		public readonly List<string> achievements = new List<string>();
+		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+		readonly List<string> achievements = new List<string>();
 
 		public static PlayGamesPlatform Activate()
 		{
@@ -34,7 +34,8 @@ namespace GooglePlayGames
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			if (signedIn) scores[board] = score;
+			// A leaderboard keeps the player's best score.
+			if (signedIn && (!scores.TryGetValue(board, out long best) || score > best)) scores[board] = score;
 			callback(signedIn);
 		}
 

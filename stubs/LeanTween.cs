@@ -22,7 +22,7 @@ public class LTDescr
 	public LTDescr setIgnoreTimeScale(bool ignore) { ignoreTimeScale = ignore; return this; }
 	public LTDescr setEase(LeanTweenType type) { ease = type; return this; }
 	public LTDescr setDelay(float d) { delay = d; return this; }
-	/// <summary>Goes back and forth; a count of 0 means for ever.</summary>
+	/// <summary>Goes back and forth for ever; the count is not read.</summary>
 	public LTDescr setLoopPingPong(int loops) { pingPong = true; return this; }
 }
 

@@ -45,7 +45,6 @@ namespace UnityEngine
 
 	public class Collider : Behaviour
 	{
-		public bool isTrigger;
 		internal virtual Vector2 Size { get { return new Vector2(100, 100); } }
 	}
 
@@ -164,8 +163,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public int timesPlayed;
-		public void Play() { timesPlayed++; }
+		public void Play() { }
 	}
 
 	public class TextMesh : Component
@@ -195,13 +193,12 @@ namespace UnityEngine.UI
 		public UnityEvent onClick = new UnityEvent();
 	}
 
-	/// <summary>A slider keeps its value between minValue and maxValue.</summary>
+	/// <summary>A slider keeps its value between 0 and maxValue.</summary>
 	public class Slider : Behaviour
 	{
 		float current;
-		public float minValue;
 		public float maxValue = 1f;
-		public float value { get { return current; } set { current = Math.Clamp(value, minValue, maxValue); } }
+		public float value { get { return current; } set { current = Math.Clamp(value, 0, maxValue); } }
 	}
 
 	/// <summary>Lays its active children side by side, centred, cellSize.x apart.</summary>

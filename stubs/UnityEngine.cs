@@ -145,11 +145,9 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -167,7 +165,7 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentTransform; } }
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
@@ -256,7 +254,6 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal float wait;
-		internal Coroutine waitingFor;
 		internal int frame;
 		internal bool done;
 	}
@@ -406,8 +403,7 @@ namespace UnityEngine
 			if (m == null) return;
 			try
 			{
-				object r = m.Invoke(b, args);
-				if (r is IEnumerator e && b is MonoBehaviour mb) mb.StartCoroutine(e);
+				m.Invoke(b, args);
 			}
 			catch (TargetInvocationException ex) { Debug.LogError(ex.InnerException.ToString()); }
 		}
@@ -433,10 +429,7 @@ namespace UnityEngine
 				Debug.LogError(ex.ToString());
 				return;
 			}
-			object y = c.routine.Current;
-			if (y is WaitForSeconds w) c.wait = w.seconds;
-			else if (y is Coroutine inner) c.waitingFor = inner;
-			else if (y is IEnumerator nested) c.waitingFor = c.owner.StartCoroutine(nested);
+			if (c.routine.Current is WaitForSeconds w) c.wait = w.seconds;
 		}
 
 		static IEnumerable<MonoBehaviour> Live()
@@ -510,11 +503,6 @@ namespace UnityEngine
 			{
 				if (c.done || c.frame == frame) continue;
 				if (!c.owner) { c.done = true; continue; }
-				if (c.waitingFor != null)
-				{
-					if (!c.waitingFor.done) continue;
-					c.waitingFor = null;
-				}
 				if (c.wait > 0)
 				{
 					c.wait -= Time.deltaTime;

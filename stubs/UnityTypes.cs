@@ -132,7 +132,7 @@ namespace UnityEngine
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}
 
-	/// <summary>Saved values, kept in a plain file (one "i|s key value" a line) so they outlast a run.</summary>
+	/// <summary>Saved values, kept in a plain file (one a line: the key, a tab, the value) so they outlast a run.</summary>
 	public static class PlayerPrefs
 	{
 		public static string FilePath = "playerprefs.txt";
@@ -195,8 +195,8 @@ namespace UnityEngine
 	/// <summary>The Android bridge: objects keep their class name and the values put on them; starting an activity prints the intent.</summary>
 	public class AndroidJavaObject
 	{
-		public readonly string className;
-		public readonly List<string> values = new List<string>();
+		readonly string className;
+		readonly List<string> values = new List<string>();
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
 		public T Call<T>(string method, params object[] args)

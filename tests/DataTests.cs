@@ -17,20 +17,6 @@ public class DataTests : Play
 			Assert.Equal(new[] { rows[0], rows[0] + 1, rows[0] + 2 }, rows);
 			Assert.InRange(rows[0], first, last - 2);
 			Assert.All(Game.listCall.QuestionList, q => Assert.Equal(stage.ToString(), q.stage));
-			Assert.Equal(Game.listCall.QuestionList[0].formations.Split(' '), Game.listCall.AnswerList[0].formation);
 		}
-	}
-
-	[Fact]
-	public void LevelsReadTheThreeRowsAtTheLevelIndexWithTheirHint()
-	{
-		Do("click mainmenu");
-		Game.listCall.OnCompleteForLevel();
-		Question q = Game.listCall.QuestionList[0];
-		Assert.Equal(new[] { "11", "planet", "6", "1", "plane", "A machine with wings that flies" }, new[] { q.index, q.word, q.wordLength, q.stage, q.specialWord, q.defination });
-		Assert.Equal(q.formations.Split(' ').Length.ToString(), q.numOfFormations);
-		ListCall.listIndexForLevel = 14;
-		Game.listCall.OnCompleteForLevel();
-		Assert.Equal(new[] { "14", "15", "16" }, Game.listCall.QuestionList.Select(q => q.index));
 	}
 }

@@ -17,7 +17,7 @@ public class MenuTests : Play
 	{
 		Assert.Equal("splash screen\n", Screen);
 		Do("click mainmenu");
-		Assert.StartsWith("panels: MainMenu RewardPanel", Screen);
+		Assert.True(Shown(Game.MainMenu) && Shown(Game.RewardPanel));
 		Assert.Equal(Controls.Tap, Game.controls);
 		Assert.Equal(1, PlayerPrefs.GetInt("DayNumber"));
 		Assert.Equal("ON", Game.VolumeTxt.text);
@@ -162,9 +162,10 @@ public class MenuTests : Play
 	{
 		Do("click mainmenu", "wait 0.1");
 		if (back != "MainMenu") Do(back == "SettingsInfo" ? "click Btn_ToSettingInfo" : "click Btn_ToShop");
+		string before = Screen;
 		Do("click " + open, "key Escape");
 		Assert.True(Shown((GameObject)typeof(GameManager).GetField(back).GetValue(Game)));
-		Assert.StartsWith("panels: " + back + " ", Screen);
+		Assert.Equal(before, Screen);
 	}
 
 	[Fact]
@@ -212,6 +213,7 @@ public class MenuTests : Play
 		Assert.False(Shown(Game.PopUpPnl));
 		Do("click OpenShop");
 		Assert.True(Shown(Game.noAdsBtn));
+		Assert.Contains("no button NoAdsCallBack", Printed("click NoAdsCallBack"));
 		Assert.Contains("failed", Printed("buy noads"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Ads"));
 		UnityEngine.Purchasing.IAPButton.storePays = true;

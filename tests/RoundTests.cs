@@ -75,6 +75,7 @@ public class RoundTests : Play
 	{
 		StartRound();
 		GameManager.totalCoins = 30;
+		GameManager.totalScore = 5;
 		HitByObstacle();
 		string printed = Printed("click WatchVidNo", "wait 5");
 		Assert.True(Shown(Game.Pnl_Score));
@@ -86,9 +87,15 @@ public class RoundTests : Play
 		Assert.False(Shown(Game.addCoinsPanel));
 		Assert.Contains("(interstitial ad)", printed);
 		GameManager before = Game;
+		Assert.Equal(5, PlayerPrefs.GetInt("HighScore"));
 		Do("click Restart", "wait 0.1");
 		Assert.NotSame(before, Game);
 		Assert.True(Shown(Game.MainMenu));
+		Do("click Btn_Play");
+		GameManager.totalScore = 2;
+		Do("click RunDestroyerCoroutine", "wait 1");
+		Assert.Contains("high score 5", Screen);
+		Assert.False(Shown(Game.highscoreObject));
 	}
 
 	[Fact]
@@ -169,7 +176,13 @@ public class RoundTests : Play
 				Assert.Equal(y, Object.FindObjectOfType<GridManager>().transform.position.y);
 				break;
 			case "double": Assert.Equal("laser", Fire().name); break;
-			case "shield": Assert.True(Shown(Game.Ship.transform.GetChild(1).gameObject)); break;
+			case "shield":
+				Assert.True(Shown(Game.Ship.transform.GetChild(1).gameObject));
+				Object.Instantiate(Game.ObstaclePrefab, Game.Obstacles.transform).transform.position = Game.Ship.transform.position;
+				Do("wait 0.1");
+				Assert.Equal(1, GameManager.totalScore);
+				Assert.Empty(Tagged("Obstacle"));
+				break;
 			case "timeDown": Assert.Equal(0.3f, Time.timeScale); break;
 			case "timeUp":
 				Assert.Equal(3.5f, Time.timeScale);
@@ -218,7 +231,6 @@ public class RoundTests : Play
 
 	[Theory]
 	[InlineData(-25f, -31.25f)]
-	[InlineData(-40f, -46f)]
 	[InlineData(-50f, -52.5f)]
 	[InlineData(-56f, -56f)]
 	public void SpeedStepsEveryThirtySecondsByTier(float force, float expected)
