@@ -1053,8 +1053,9 @@ public class GameManager : MonoBehaviour {
             Pnl_QuitGame.SetActive(true);
         }
 
-        // A round that is showing ends through the scene reload, as every other way out does.
-        if (GameScene.activeInHierarchy)
+        // A round or an online result that is showing ends through the scene reload, as every
+        // other way out does.
+        if (GameScene.activeInHierarchy || MultiplayerFinish.activeInHierarchy)
         {
             Restart();
         }

@@ -79,7 +79,6 @@ public class MultiplayerBase : MonoBehaviour
         if (PhotonNetwork.room != null)
         {
             PhotonNetwork.LeaveRoom();
-            GameManager.instance.Restart();
         }
     }
 }
