@@ -54,6 +54,7 @@ public static class Host
 				PhotonPlayer other = PhotonNetwork.otherPlayers.FirstOrDefault();
 				if (other == null) Console.WriteLine("no opponent");
 				else if (w[1] == "score") other.SetScore((int)Number(2));
+				else if (w[1] == "leaves") PhotonNetwork.otherPlayers = new PhotonPlayer[0];
 				else other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "Dead", "true" } });
 				break;
 			case "show": Console.Write(Show()); break;

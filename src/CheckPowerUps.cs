@@ -129,7 +129,6 @@ public class CheckPowerUps : MonoBehaviour
       
 		if (GameManager.IsMultiplayer) {
             
-			textPool.TryGetNextObject (ParticlePos, Quaternion.identity, out t);
 			PhotonNetwork.player.SetScore (GameManager.totalScore);
 		}			
 		

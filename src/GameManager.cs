@@ -1284,11 +1284,11 @@ public class GameManager : MonoBehaviour {
            
             GameScene.SetActive(false);
             MultiplayerFinish.SetActive(true);
-            // otherPlayers[0] requires the opponent to still be in the room; with nobody else
-            // there, this index throws.
+            // An opponent who has left the room is no longer in otherPlayers: they show 0, and you
+            // win unless your own ship crashed.
             MyScore.Find("Score").GetComponent<Text>().text = PhotonNetwork.player.GetScore().ToString();
             MyScore.Find("Name").GetComponent<Text>().text = "You";
-            EnemyScore.Find("Score").GetComponent<Text>().text = PhotonNetwork.otherPlayers[0].GetScore().ToString();
+            EnemyScore.Find("Score").GetComponent<Text>().text = (PhotonNetwork.otherPlayers.Length > 0 ? PhotonNetwork.otherPlayers[0].GetScore() : 0).ToString();
             EnemyScore.Find("Name").GetComponent<Text>().text = "Opponent";
             if (AdsManager.s_instance.bannerView != null)
                 AdsManager.s_instance.bannerView.Hide();
@@ -1300,6 +1300,11 @@ public class GameManager : MonoBehaviour {
             {
                 MultiResult.text = "You Lost !\nYour Ship Crashed";
                 MultiResult.color = Color.red;
+            }
+            else if (PhotonNetwork.otherPlayers.Length == 0)
+            {
+                MultiResult.text = "You Win !\nOpponent Left";
+                MultiResult.color = Color.green;
             }
             else if (PhotonNetwork.otherPlayers[0].CustomProperties["Dead"].ToString() == "true")
             {

@@ -171,27 +171,33 @@ public class ShipController : MonoBehaviour
             GetComponent<Image>().sprite = shipSprites[PlayerPrefs.GetInt("CurrentShip")];
         }
 
-        // These flags are static and keep their value across enables; only the final branch clears
-        // shipWithShield and shipWithDouble.
+        // These flags are static and keep their value across enables, so each branch sets them
+        // for the current ship.
         if (PlayerPrefs.GetInt("CurrentShip") == 5)
         {
             shipWithShield = true;
             transform.GetChild(3).gameObject.SetActive(true);
             fourthShip = false;
+            shipWithDouble = false;
         }
         else if (PlayerPrefs.GetInt("CurrentShip") == 1)
         {
             shipWithDouble = true;
             fourthShip = false;
+            shipWithShield = false;
         }
         else if (PlayerPrefs.GetInt("CurrentShip") == 3)
         {
             fourthShip = true;
+            shipWithShield = false;
+            shipWithDouble = false;
         }
         else if(PlayerPrefs.GetInt("CurrentShip") == 4)
         {
             fourthShip = false;
             Time.timeScale = 2.0f;
+            shipWithShield = false;
+            shipWithDouble = false;
         }
         else
         {
@@ -766,7 +772,7 @@ public class ShipController : MonoBehaviour
         }
 
 		
-        ignoreTimeScale = true;
+        ignoreTimeScale = false;
         ImageFillPU.SetActive(false);
 
     }
@@ -913,6 +919,11 @@ public class ShipController : MonoBehaviour
 
         foreach (GameObject g in obstacles)
         {
+            // One destroyed during a wait is skipped.
+            if (g == null)
+            {
+                continue;
+            }
             g.GetComponent<CheckPowerUps>().Blast();
             g.tag = "Coin";
             g.transform.localScale = new Vector3(.5f, .5f, .5f);

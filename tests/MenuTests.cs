@@ -122,6 +122,7 @@ public class MenuTests : Play
 		Assert.True(Game.GridContainer.transform.GetChild(0).position.y < y);
 		Do("click PauseGame", "click GoToHome");
 		Assert.True(Shown(Game.MainMenu));
+		Assert.Equal(1f, Time.timeScale);
 		Do("click Btn_Play", "wait 1");
 		Assert.Single(All<GridManager>());
 	}

@@ -44,11 +44,13 @@ public class OnlineTests : Play
 	[InlineData("time", 0, "Draw")]
 	[InlineData("time", 4, "You Lost !\nScored Less")]
 	[InlineData("word", 2, "You Won !\nScored High")]
+	[InlineData("leaves", 0, "You Win !\nOpponent Left")]
 	public void TheResultComesFromCrashesThenScores(string end, int opponentScore, string result)
 	{
 		Match();
 		Do("opponent score " + opponentScore);
 		if (end == "word") ShootAFormation(FallingRow());
+		if (end == "leaves") Do("opponent leaves");
 		if (end == "crash") Do("click RunDestroyerCoroutine", "wait 1");
 		else Do("wait 62");
 		Assert.Equal(result, Result);

@@ -201,6 +201,24 @@ public class RoundTests : Play
 		Assert.Equal(1f, Time.timeScale);
 	}
 
+	[Fact]
+	public void OnlyTheDoubleShipDoublesPowerUpTimes()
+	{
+		PlayerPrefs.SetInt("CurrentShip", 1);
+		StartRound();
+		Calm();
+		DropOnShip(1);
+		Do("wait 6");
+		Assert.True(ShipController.pud);
+		Do("click PauseGame", "click GoToHome");
+		PlayerPrefs.SetInt("CurrentShip", 3);
+		Do("click Btn_Play");
+		Calm();
+		DropOnShip(1);
+		Do("wait 6");
+		Assert.False(ShipController.pud);
+	}
+
 	/// <summary>A power-up falls onto the ship.</summary>
 	static void DropOnShip(int powerUp)
 	{
